@@ -1,0 +1,87 @@
+namespace Dynamics.AX.Application
+{
+    using System.Security;
+
+    /// <summary>
+    /// Values are explicit and not contiguous, and declaration order does not follow them. Numbers
+    /// may be stored in data, so keep each existing number unchanged and give a new member an
+    /// unused one.
+    /// </summary>
+    public enum GER_GlobalExchangeRatesCentralBanks
+    {
+        BCRA = 2,
+        BDIT = 1,
+        CBAR = 3,
+        RBAU = 4,
+        CBAZ = 5,
+        CBBH = 7,
+        BOBO = 8,
+        BCBR = 9,
+        BNBU = 10,
+        BOCA = 11,
+        CZNB = 12,
+        NBDK = 13,
+        MANB = 15,
+        SEDL = 16,
+        BOIL = 17,
+        LIBA = 18,
+        BNMA = 19,
+        BAMX = 20,
+        BKAM = 21,
+        BSPI = 24,
+        NBPO = 25,
+        BNRO = 26,
+        SERB = 27,
+        SWNB = 28,
+        BOTH = 30,
+        TCMB = 31,
+        NBUA = 32,
+        USFR = 33,
+        HMRC = 34,
+        BOEN = 35,
+        CBUZ = 36,
+        CBRU = 38,
+        CBAE = 39,
+        HKMA = 40,
+        ZARB = 41,
+        BCCL = 42,
+        BCRD = 43,
+        BAGT = 44,
+        CBTM = 46,
+        CBMM = 47,
+        NPRB = 48,
+        BNMD = 49,
+        NBRM = 50,
+        NBTJ = 51,
+        NBKZ = 52,
+        BCCR = 53,
+        ECB = 54,
+        BAZD = 55,
+        BAZM = 56,
+        BCDT = 58,
+        DAFB = 59,
+        NBGE = 60,
+        NBRS = 61,
+        BNAO = 62,
+        BAMZ = 65,
+        SMBS = 64,
+        BAAL = 66,
+        CBNG = 67,
+        RBIN = 68,
+        MASG = 70,
+        CBSA = 71,
+        GOBE = 72,
+        BRBU = 73,
+        CARU = 74,
+        CBBE = 75,
+        BCCU = 76,
+        CBKU = 77,
+        BOAL = 80,
+        NBET = 81,
+        SAMA = 82,
+        /// <summary>
+        /// Kept well apart from the bank codes so that new banks can be numbered below it.
+        /// </summary>
+        GLOBAL = 250,
+    }
+}
