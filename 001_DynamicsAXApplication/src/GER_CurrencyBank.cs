@@ -412,7 +412,7 @@ namespace Dynamics.AX.Application
         }
 
         [System.Diagnostics.DebuggerHidden]
-        public override bool checkBankSupport()
+        public bool checkBankSupport()
         {
             if (GER_CurrencyBankCoCHelper.checkBankSupportList.Count > 0)
             {
@@ -462,7 +462,7 @@ namespace Dynamics.AX.Application
                 string accCurr = CompanyInfoHelper.standardCurrency();
                 string baseCurr = GER_Provider.refCurrencyForBank(this.CentralBank);
 
-                if (CentralBank == GER_GlobalExchangeRatesCentralBanks.Global)
+                if (CentralBank == GER_GlobalExchangeRatesCentralBanks.GLOBAL)
                 {
                     _result = Global.checkFailed(Microsoft.Dynamics.Ax.Xpp.LabelHelper.GetLabel("MEM", "GER_Err_GlobalNotAllowedAsSource"));
                 }
@@ -470,7 +470,7 @@ namespace Dynamics.AX.Application
                 {
                     _result = Global.checkFailed(Microsoft.Dynamics.Ax.Xpp.LabelHelper.GetLabel("MEM", "GER_Err_BankNoBaseCurrency"));
                 }
-                else if (SourceRole == GER_CurrencySourceRole.LocalBase)
+                else if (SourceRole == GER_CurrencySourceRole.BaseSource)
                 {
                     if (!Microsoft.Dynamics.Ax.Xpp.EqualHelper.Equal(baseCurr, CurrencyCode))
                     {

@@ -235,7 +235,7 @@ namespace Dynamics.AX.Application
             // The pinned set is rebuilt on every call so pins from an earlier import do not carry
             // over. The company currency is cached here for createExchangeRateResponse.
             currencyLevelLeCurrency = CompanyInfoHelper.standardCurrency();
-            // Currencies whose bank row has the CurrencyLevel source role are pinned. Their
+            // Currencies whose bank row has the TargetOverride source role are pinned. Their
             // company-currency pairs are filled later by processCurrencyLevelSources instead of
             // the main loop.
             if (useSourceLevelCurrency)
@@ -245,7 +245,7 @@ namespace Dynamics.AX.Application
                 PredefinedFunctions.Where(
                     (exprNode)PredefinedFunctions.newBinNode(
                         (exprNode)PredefinedFunctions.newFieldExpr(bankCurrency, GER_CurrencyBank.__k_SourceRole_ID),
-                        new valueNode((int)GER_ExchangeRateSource.CurrencyLevel),
+                        new valueNode((int)GER_CurrencySourceRole.TargetOverride),
                         WhereEqualsOperator),
                     bankCurrency);
                 while (bankCurrency.NextRec())
@@ -792,7 +792,7 @@ namespace Dynamics.AX.Application
                 PredefinedFunctions.Where(
                     (exprNode)PredefinedFunctions.newBinNode(
                         (exprNode)PredefinedFunctions.newFieldExpr(bankCurrency, GER_CurrencyBank.__k_SourceRole_ID),
-                        new valueNode((int)GER_ExchangeRateSource.CurrencyLevel),
+                        new valueNode((int)GER_CurrencySourceRole.TargetOverride),
                         WhereEqualsOperator),
                     bankCurrency);
                 while (bankCurrency.NextRec())
@@ -861,7 +861,7 @@ namespace Dynamics.AX.Application
         }
 
         /// <summary>
-        /// For each day, every bank row with the BaseCurrency role triggers one provider-specific
+        /// For each day, every bank row with the BaseSource role triggers one provider-specific
         /// call that is parsed into the response. There is no cache, so rows sharing a bank repeat
         /// the call. The row's currency appears only in error messages, and the base is taken from
         /// the JSON.
@@ -874,13 +874,13 @@ namespace Dynamics.AX.Application
             {
                 string dateStr = iterDate.ToString("yyyy-MM-dd");
 
-                // Loop over each central bank configured at BaseCurrency level
+                // Loop over each central bank configured with the BaseSource role
                 GER_CurrencyBank baseCurrencyBank = new GER_CurrencyBank();
                 baseCurrencyBank.Search(baseCurrencyBank.__tablehandle());
                 PredefinedFunctions.Where(
                     (exprNode)PredefinedFunctions.newBinNode(
                         (exprNode)PredefinedFunctions.newFieldExpr(baseCurrencyBank, GER_CurrencyBank.__k_SourceRole_ID),
-                        new valueNode((int)GER_ExchangeRateSource.BaseCurrency),
+                        new valueNode((int)GER_CurrencySourceRole.BaseSource),
                         WhereEqualsOperator),
                     baseCurrencyBank);
                 while (baseCurrencyBank.NextRec())
