@@ -46,6 +46,11 @@ namespace Dynamics.AX.Application
         /// configuration.
         /// </summary>
         private const string HttpHeaderApiKey = "Subscription-Key";
+        /// <summary>
+        /// Base address of the rates service. The environment variable GER_RATES_SERVICE_URL, when
+        /// set, points the provider at another address, such as a local replacement.
+        /// </summary>
+        private static readonly string RatesServiceBaseAddress = Environment.GetEnvironmentVariable("GER_RATES_SERVICE_URL") ?? "https://api.globalexchangerates.org";
 
         // Operator code for "field == value" in a select filter
         private const int WhereEqualsOperator = 18;
@@ -309,7 +314,7 @@ namespace Dynamics.AX.Application
                     {
                         string baseCurrency = CastHelper.ObjectToString(baseSetEnum.Current());
 
-                        string url = PredefinedFunctions.strfmt("https://api.globalexchangerates.org/v1/historical?decimals=%1&date=%2&base=%3",
+                        string url = PredefinedFunctions.strfmt(RatesServiceBaseAddress + "/v1/historical?decimals=%1&date=%2&base=%3",
                             new object[] { decimalPlaces, dateString, baseCurrency });
 
                         // This repeats the symbol lookup from the endpoint choice above. It is
@@ -381,7 +386,7 @@ namespace Dynamics.AX.Application
                 else
                 {
                     // Build URL for specific central bank
-                    string url = PredefinedFunctions.strfmt("https://api.globalexchangerates.org/v1/historical?decimals=%1&date=%2",
+                    string url = PredefinedFunctions.strfmt(RatesServiceBaseAddress + "/v1/historical?decimals=%1&date=%2",
                         new object[] { decimalPlaces, dateString });
 
                     // The provider parameter is sent only when a bank is configured. No base
@@ -888,7 +893,7 @@ namespace Dynamics.AX.Application
                     string bankBaseCurrency = baseCurrencyBank.CurrencyCode;
                     string bankEnumSymbol = Global.enum2Symbol(Global.enumName2Id("GER_GlobalExchangeRatesCentralBanks"), (int)baseCurrencyBank.CentralBank);
 
-                    string url = PredefinedFunctions.strfmt("https://api.globalexchangerates.org/v1/historical?decimals=%1&date=%2&provider=%3",
+                    string url = PredefinedFunctions.strfmt(RatesServiceBaseAddress + "/v1/historical?decimals=%1&date=%2&provider=%3",
                         new object[] { _decimalPlaces, dateStr, bankEnumSymbol });
                     // The use-latest flag is added to the query as on the other paths.
                     url += _useLatest ? "&latest=true" : "&latest=false";
@@ -939,7 +944,7 @@ namespace Dynamics.AX.Application
             System.Exception internalException = null;
 
             string bankEnumSymbol = Global.enum2Symbol(Global.enumName2Id("GER_GlobalExchangeRatesCentralBanks"), (int)_bank);
-            string url = PredefinedFunctions.strfmt("https://api.globalexchangerates.org/v1/historical?decimals=%1&date=%2&provider=%3",
+            string url = PredefinedFunctions.strfmt(RatesServiceBaseAddress + "/v1/historical?decimals=%1&date=%2&provider=%3",
                 new object[] { _decimalPlaces, _requestDate, bankEnumSymbol });
             url += _useLatest ? "&latest=true" : "&latest=false";
 
