@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.ComponentModel.Composition.Primitives;
 using System.Linq;
@@ -192,9 +193,11 @@ namespace Microsoft.Dynamics.ApplicationSuite.FinancialManagement.Currency.Frame
 
         public static List<Lazy<IExchangeRateProvider, IDictionary<string, object>>> Discover(ComposablePartCatalog catalog)
         {
-            CompositionContainer container = new CompositionContainer(catalog);
-            return container.GetExports<IExchangeRateProvider, IDictionary<string, object>>(ContractName)
+            ContractBasedImportDefinition import = new ContractBasedImportDefinition(
+                ContractName, null, null, ImportCardinality.ZeroOrMore, false, false, CreationPolicy.Any);
+            return new CompositionContainer(catalog).GetExports(import)
                 .Where(export => export.Metadata.ContainsKey(MetadataKey))
+                .Select(export => new Lazy<IExchangeRateProvider, IDictionary<string, object>>(() => (IExchangeRateProvider)export.Value, export.Metadata))
                 .ToList();
         }
 
