@@ -558,7 +558,7 @@ namespace Dynamics.AX.Application
                         validateWritePreHandler(_validateWrite_Args);
                     }
                 }
-                bool ret = base.Validatewrite();
+                bool ret = base.validateWrite();
 
                 if (ret)
                 {

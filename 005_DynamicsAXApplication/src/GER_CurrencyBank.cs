@@ -231,7 +231,7 @@ namespace Dynamics.AX.Application
             }
         }
         [DebuggerHidden]
-        public override bool checkBankSupport()
+        public bool checkBankSupport()
         {
             if (GER_CurrencyBank.GER_CurrencyBankCoCHelper.checkBankSupportList.Count > 0)
             {
@@ -365,7 +365,7 @@ namespace Dynamics.AX.Application
                         GER_CurrencyBank.validateWritePreEventHandler(__xppPrePostArgs_xppParm);
                     }
                 }
-                bool superResult = base.Validatewrite();
+                bool superResult = base.validateWrite();
                 if (superResult)
                 {
                     superResult = checkBankSupport();

@@ -127,9 +127,7 @@ namespace Microsoft.Dynamics.Ax.Xpp
         public void selectForUpdate(bool forUpdate) { }
 
         /// <summary>Base table check before a write: the record must belong to a table.</summary>
-        public virtual bool Validatewrite() => __tablehandle() != 0;
-
-        public virtual bool validateWrite() => Validatewrite();
+        public virtual bool validateWrite() => __tablehandle() != 0;
 
         public void insert()
         {
