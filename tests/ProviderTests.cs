@@ -60,7 +60,7 @@ namespace GlobalExchangeRates.Tests
             Assert.False(provider.ValidateConfigurationDetail(Label("Currency_ConfigField_DecimalPlaces"), "0"));
             Assert.False(provider.ValidateConfigurationDetail(Label("Currency_ConfigField_DecimalPlaces"), "11"));
             Assert.False(provider.ValidateConfigurationDetail(Label("CentralBanks"), "999"));
-            Assert.True(provider.ValidateConfigurationDetail(Label("Currency_ConfigField_GlobalExchangeRatesAPIKey"), ""));
+            Assert.False(provider.ValidateConfigurationDetail(Label("Currency_ConfigField_GlobalExchangeRatesAPIKey"), ""));
             Assert.Equal(new[] { Label("Currency_ConfigMessage_DecimalPlacesInvalid"), Label("Currency_ConfigMessage_DecimalPlacesInvalid"),
                 Label("Currency_ConfigMessage_InvalidProviderValue"), Label("Currency_ConfigMessage_KeyRequired") },
                 Infolog.Lines.Select(l => l.Replace("Error: ", "")));

@@ -153,8 +153,8 @@ namespace Dynamics.AX.Application
 
         public virtual bool ValidateConfigurationDetail(string _key, string _value)
         {
-            // The result becomes false only for a decimal-places value outside 1 to 10, or for a
-            // central-bank value that is not a member of the bank enum.
+            // The result becomes false only for a decimal-places value outside 1 to 10, an empty
+            // API key, or a central-bank value that is not a member of the bank enum.
             bool result = true;
             _key = EdtHelper.GetEdtStringTruncated(_key, "ExchangeRateProviderPropertyKey");
 
@@ -176,6 +176,7 @@ namespace Dynamics.AX.Application
                 {
                     CurrencyEventSource.Log.ImportExchangeRateMark(LabelHelper.GetLabel("MEM", "Currency_ConfigMessage_KeyRequired"));
                     Global.error(LabelHelper.GetLabel("MEM", "Currency_ConfigMessage_KeyRequired"));
+                    result = false;
                 }
             }
             else if (EqualHelper.Equal(_key, LabelHelper.GetLabel("MEM", "CentralBanks")))

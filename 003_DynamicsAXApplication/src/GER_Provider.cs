@@ -740,6 +740,7 @@ namespace Dynamics.AX.Application
 						CurrencyEventSource log2 = CurrencyEventSource.Log;
 						log2.ImportExchangeRateMark(LabelHelper.GetLabel("MEM", "Currency_ConfigMessage_KeyRequired"));
 						Global.error(LabelHelper.GetLabel("MEM", "Currency_ConfigMessage_KeyRequired"));
+						result = CastHelper.ToBoolean(0);
 					}
 				}
 				else if (EqualHelper.Equal(keyToCheck, LabelHelper.GetLabel("MEM", "CentralBanks")))

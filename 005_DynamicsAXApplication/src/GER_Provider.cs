@@ -888,6 +888,7 @@ namespace Dynamics.AX.Application
                     {
                         CurrencyEventSource.Log.ImportExchangeRateMark(LabelHelper.GetLabel("MEM", "Currency_ConfigMessage_KeyRequired"));
                         Global.error(LabelHelper.GetLabel("MEM", "Currency_ConfigMessage_KeyRequired"));
+                        isValid = false;
                     }
                 }
                 else if (EqualHelper.Equal(_key, LabelHelper.GetLabel("MEM", "CentralBanks")))
