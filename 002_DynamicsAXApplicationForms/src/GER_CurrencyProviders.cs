@@ -53,9 +53,9 @@ namespace Dynamics.AX.Application.Forms
                 formRunClassId = PredefinedFunctions.ClassName2Id("FormRun");
                 ReflectionCallHelper.InitializeXppType("Form.GER_CurrencyProviders");
             }
-            catch (Exception exception3)
+            catch (Exception exception)
             {
-                throw new ApplicationException("InvalidObjectIDAssignment: No ID could be assigned by runtime", exception3);
+                throw new ApplicationException("InvalidObjectIDAssignment: No ID could be assigned by runtime", exception);
             }
         }
 
@@ -70,8 +70,7 @@ namespace Dynamics.AX.Application.Forms
                 publisherContextCreated = ManagedSessionState.EnterPublisherScope(@"form:GER_CurrencyProviders.__InitMember", 1, "GarsaVo");
 
 
-                FormDataSource _tmp = (FormDataSource)this.dataSource(@"GER_CurrencyBank");
-                this.GER_CurrencyBank_ds = _tmp;
+                this.GER_CurrencyBank_ds = (FormDataSource)this.dataSource(@"GER_CurrencyBank");
             }
             finally
             {
@@ -138,7 +137,7 @@ namespace Dynamics.AX.Application.Forms
         {
             get
             {
-                return ExtensionClassDebugSupport.GetExtensionsOnObject(typeof(GER_CurrencyProviders), (object)this);
+                return ExtensionClassDebugSupport.GetExtensionsOnObject(typeof(GER_CurrencyProviders), this);
             }
         }
 
@@ -151,7 +150,7 @@ namespace Dynamics.AX.Application.Forms
                     FormObjectSet formObjectSet = (FormObjectSet)this.dataSource(@"GER_CurrencyBank");
                     if (formObjectSet == null)
                         return new GER_CurrencyBank();
-                    _GER_CurrencyBank = (object)formObjectSet.cursor() as GER_CurrencyBank;
+                    _GER_CurrencyBank = formObjectSet.cursor() as GER_CurrencyBank;
                 }
                 return _GER_CurrencyBank;
             }
@@ -168,7 +167,7 @@ namespace Dynamics.AX.Application.Forms
                 if (_GER_CurrencyBank_q == null)
                 {
                     FormObjectSet formObjectSet = (FormObjectSet)this.dataSource(@"GER_CurrencyBank");
-                    _GER_CurrencyBank_q = (object)((FormDataSource)formObjectSet).query() as Query;
+                    _GER_CurrencyBank_q = ((FormDataSource)formObjectSet).query();
                 }
                 return _GER_CurrencyBank_q;
             }
@@ -185,7 +184,7 @@ namespace Dynamics.AX.Application.Forms
                 if (_GER_CurrencyBank_qr == null)
                 {
                     FormObjectSet formObjectSet = (FormObjectSet)this.dataSource(@"GER_CurrencyBank");
-                    _GER_CurrencyBank_qr = (object)((FormDataSource)formObjectSet).queryRun() as QueryRun;
+                    _GER_CurrencyBank_qr = ((FormDataSource)formObjectSet).queryRun();
                 }
                 return _GER_CurrencyBank_qr;
             }
@@ -222,7 +221,7 @@ namespace Dynamics.AX.Application.Forms
                 publisherContextCreated = ManagedSessionState.EnterPublisherScope(@"form:GER_CurrencyProviders.__InitializeExtDesign", 1, "GarsaVo");
 
 
-                Form form = ((xFormRun)formRun).form();
+                Form form = formRun.form();
                 FormBuildDesign formBuildDesign = null;
                 FormBuildControl formBuildControl1 = null;
                 FormBuildDataSource formBuildDataSource = null;
@@ -231,10 +230,10 @@ namespace Dynamics.AX.Application.Forms
                 formBuildDesign = form.design();
                 formBuildDataSource = form.dataSource(@"GER_CurrencyBank");
 
-                formBuildControl1 = (object)formBuildDesign.control(@"FormGroupControl1") as FormBuildControl;
+                formBuildControl1 = formBuildDesign.control(@"FormGroupControl1") as FormBuildControl;
 
                 quickFilterControlBuild = (QuickFilterControlBuild)formBuildControl1.addControlEx(@"QuickFilterControl", @"QuickFilterControl1", (FormBuildControl)null, true);
-                            quickFilterControlBuild.name(@"QuickFilterControl1");
+                quickFilterControlBuild.name(@"QuickFilterControl1");
 
                 return form;
             }
