@@ -162,7 +162,7 @@ namespace GlobalExchangeRates.Tests
             request.parmImportDateType(type);
             request.parmImportFromDate(new DateTime(2026, 12, 2));
             request.parmImportToDate(new DateTime(2026, 12, 2));
-            ExchangeRateImportOperation.ncf6303030a5858c95641d575 = null;
+            ExchangeRateImportOperation.importPreHandler = null;
             EventHandlersInitializeClass.InitMethod();
             try
             {

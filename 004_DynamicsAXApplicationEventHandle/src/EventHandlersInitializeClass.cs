@@ -15,7 +15,7 @@ namespace Dynamics.AX.Application.EventHandler
         {
             // The += keeps any handlers already attached, so each further call of InitMethod
             // attaches GER_widenImportDateRange once more.
-            Dynamics.AX.Application.ExchangeRateImportOperation.ncf6303030a5858c95641d575 += new XppPrePostDelegate(Dynamics.AX.Application.GER_Provider.GER_widenImportDateRange);
+            Dynamics.AX.Application.ExchangeRateImportOperation.importPreHandler += new XppPrePostDelegate(Dynamics.AX.Application.GER_Provider.GER_widenImportDateRange);
         }
 
         [DebuggerHidden, DebuggerStepThrough]

@@ -132,7 +132,7 @@ namespace Dynamics.AX.Application
     public class ExchangeRateImportOperation
     {
         /// <summary>The pre-handlers of import.</summary>
-        public static XppPrePostDelegate ncf6303030a5858c95641d575;
+        public static XppPrePostDelegate importPreHandler;
 
         /// <summary>
         /// Runs the pre-handlers, then asks the request's provider for rates over its dates: the
@@ -140,11 +140,11 @@ namespace Dynamics.AX.Application
         /// </summary>
         public IExchangeRateResponse import(ExchangeRateImportRequest exchangeRateImportRequest)
         {
-            if (ncf6303030a5858c95641d575 != null)
+            if (importPreHandler != null)
             {
                 XppPrePostArgs args = new XppPrePostArgs(this);
                 args.addArg("exchangeRateImportRequest", exchangeRateImportRequest);
-                ncf6303030a5858c95641d575(args);
+                importPreHandler(args);
             }
             IExchangeRateProvider provider = ExchangeRateProviderCatalog.Find(exchangeRateImportRequest.parmProviderId());
             if (provider == null)
