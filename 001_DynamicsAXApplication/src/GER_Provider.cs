@@ -249,8 +249,8 @@ namespace Dynamics.AX.Application
                 GER_CurrencyBank bankCurrency = new GER_CurrencyBank();
                 bankCurrency.Search(bankCurrency.__tablehandle());
                 PredefinedFunctions.Where(
-                    (exprNode)PredefinedFunctions.newBinNode(
-                        (exprNode)PredefinedFunctions.newFieldExpr(bankCurrency, GER_CurrencyBank.__k_SourceRole_ID),
+                    PredefinedFunctions.newBinNode(
+                        PredefinedFunctions.newFieldExpr(bankCurrency, GER_CurrencyBank.__k_SourceRole_ID),
                         new valueNode((int)GER_CurrencySourceRole.TargetOverride),
                         WhereEqualsOperator),
                     bankCurrency);
@@ -586,11 +586,9 @@ namespace Dynamics.AX.Application
             {
                 return;
             }
-            decimal rate = _rate;
-
             // Zero or negative rates are skipped silently, so a missing currency simply gets no
             // pair.
-            if (rate > 0)
+            if (_rate > 0)
             {
                 IExchangeRateResponseCurrencyPair currencyPair = _factory.CreateExchangeRateResponseCurrencyPair();
                 currencyPair.FromCurrency = _baseCurrency;
@@ -600,7 +598,7 @@ namespace Dynamics.AX.Application
                 currencyPair.ExchangeRateDisplayFactor = ExchangeRateDisplayFactor.One;
                 IExchangeRateResponseExchangeRate rateObj = _factory.CreateExchangeRateResponseExchangeRate();
                 rateObj.ValidFrom = _exchangeDate;
-                rateObj.ExchangeRate = rate;
+                rateObj.ExchangeRate = _rate;
                 currencyPair.AddExchangeRate(rateObj);
                 _response.AddOrUpdateCurrencyPair(currencyPair);
             }
@@ -611,142 +609,142 @@ namespace Dynamics.AX.Application
         {
             // Maps the bank enum's integer value to that bank's reference currency, and several
             // values can share one currency. Any value not listed returns an empty string, so
-            // processCurrencyLevelSources finds no match and adds no rate. The case numbers must
-            // follow the enum's integer values.
+            // processCurrencyLevelSources finds no match and adds no rate. The cases left as numbers
+            // have no member in the enum.
             switch (Global.enum2int(_bank))
             {
-                case 54:
-                case 1:
-                case 18:
+                case (int)GER_GlobalExchangeRatesCentralBanks.ECB:
+                case (int)GER_GlobalExchangeRatesCentralBanks.BDIT:
+                case (int)GER_GlobalExchangeRatesCentralBanks.LIBA:
                     return "EUR";
-                case 35:
-                case 34:
+                case (int)GER_GlobalExchangeRatesCentralBanks.BOEN:
+                case (int)GER_GlobalExchangeRatesCentralBanks.HMRC:
                     return "GBP";
-                case 28:
-                case 55:
-                case 56:
+                case (int)GER_GlobalExchangeRatesCentralBanks.SWNB:
+                case (int)GER_GlobalExchangeRatesCentralBanks.BAZD:
+                case (int)GER_GlobalExchangeRatesCentralBanks.BAZM:
                     return "CHF";
-                case 33:
+                case (int)GER_GlobalExchangeRatesCentralBanks.USFR:
                     return "USD";
-                case 41:
+                case (int)GER_GlobalExchangeRatesCentralBanks.ZARB:
                     return "ZAR";
-                case 2:
+                case (int)GER_GlobalExchangeRatesCentralBanks.BCRA:
                     return "ARS";
-                case 3:
+                case (int)GER_GlobalExchangeRatesCentralBanks.CBAR:
                     return "AMD";
-                case 4:
+                case (int)GER_GlobalExchangeRatesCentralBanks.RBAU:
                     return "AUD";
-                case 5:
+                case (int)GER_GlobalExchangeRatesCentralBanks.CBAZ:
                     return "AZN";
-                case 7:
+                case (int)GER_GlobalExchangeRatesCentralBanks.CBBH:
                     return "BAM";
-                case 8:
+                case (int)GER_GlobalExchangeRatesCentralBanks.BOBO:
                     return "BWP";
-                case 9:
+                case (int)GER_GlobalExchangeRatesCentralBanks.BCBR:
                     return "BRL";
-                case 11:
+                case (int)GER_GlobalExchangeRatesCentralBanks.BOCA:
                     return "CAD";
-                case 12:
+                case (int)GER_GlobalExchangeRatesCentralBanks.CZNB:
                     return "CZK";
-                case 13:
+                case (int)GER_GlobalExchangeRatesCentralBanks.NBDK:
                     return "DKK";
-                case 15:
+                case (int)GER_GlobalExchangeRatesCentralBanks.MANB:
                     return "HUF";
-                case 16:
+                case (int)GER_GlobalExchangeRatesCentralBanks.SEDL:
                     return "ISK";
-                case 17:
+                case (int)GER_GlobalExchangeRatesCentralBanks.BOIL:
                     return "ILS";
-                case 19:
+                case (int)GER_GlobalExchangeRatesCentralBanks.BNMA:
                     return "MYR";
-                case 20:
+                case (int)GER_GlobalExchangeRatesCentralBanks.BAMX:
                     return "MXN";
-                case 21:
+                case (int)GER_GlobalExchangeRatesCentralBanks.BKAM:
                     return "MAD";
-                case 24:
+                case (int)GER_GlobalExchangeRatesCentralBanks.BSPI:
                     return "PHP";
-                case 25:
+                case (int)GER_GlobalExchangeRatesCentralBanks.NBPO:
                     return "PLN";
-                case 26:
+                case (int)GER_GlobalExchangeRatesCentralBanks.BNRO:
                     return "RON";
-                case 27:
+                case (int)GER_GlobalExchangeRatesCentralBanks.SERB:
                     return "SEK";
-                case 30:
+                case (int)GER_GlobalExchangeRatesCentralBanks.BOTH:
                     return "THB";
-                case 31:
+                case (int)GER_GlobalExchangeRatesCentralBanks.TCMB:
                     return "TRY";
-                case 32:
+                case (int)GER_GlobalExchangeRatesCentralBanks.NBUA:
                     return "UAH";
-                case 36:
+                case (int)GER_GlobalExchangeRatesCentralBanks.CBUZ:
                     return "UZS";
-                case 38:
+                case (int)GER_GlobalExchangeRatesCentralBanks.CBRU:
                     return "RUB";
-                case 39:
+                case (int)GER_GlobalExchangeRatesCentralBanks.CBAE:
                     return "AED";
-                case 40:
+                case (int)GER_GlobalExchangeRatesCentralBanks.HKMA:
                     return "HKD";
-                case 42:
+                case (int)GER_GlobalExchangeRatesCentralBanks.BCCL:
                     return "CLP";
-                case 43:
+                case (int)GER_GlobalExchangeRatesCentralBanks.BCRD:
                     return "DOP";
-                case 44:
+                case (int)GER_GlobalExchangeRatesCentralBanks.BAGT:
                     return "GTQ";
-                case 46:
+                case (int)GER_GlobalExchangeRatesCentralBanks.CBTM:
                     return "TMT";
-                case 47:
+                case (int)GER_GlobalExchangeRatesCentralBanks.CBMM:
                     return "MMK";
-                case 48:
+                case (int)GER_GlobalExchangeRatesCentralBanks.NPRB:
                     return "NPR";
-                case 49:
+                case (int)GER_GlobalExchangeRatesCentralBanks.BNMD:
                     return "MDL";
-                case 50:
+                case (int)GER_GlobalExchangeRatesCentralBanks.NBRM:
                     return "MKD";
-                case 51:
+                case (int)GER_GlobalExchangeRatesCentralBanks.NBTJ:
                     return "TJS";
-                case 52:
+                case (int)GER_GlobalExchangeRatesCentralBanks.NBKZ:
                     return "KZT";
-                case 53:
+                case (int)GER_GlobalExchangeRatesCentralBanks.BCCR:
                     return "CRC";
-                case 58:
+                case (int)GER_GlobalExchangeRatesCentralBanks.BCDT:
                     return "TND";
-                case 59:
+                case (int)GER_GlobalExchangeRatesCentralBanks.DAFB:
                     return "AFN";
-                case 60:
+                case (int)GER_GlobalExchangeRatesCentralBanks.NBGE:
                     return "GEL";
-                case 61:
+                case (int)GER_GlobalExchangeRatesCentralBanks.NBRS:
                     return "RSD";
-                case 62:
+                case (int)GER_GlobalExchangeRatesCentralBanks.BNAO:
                     return "AOA";
-                case 65:
+                case (int)GER_GlobalExchangeRatesCentralBanks.BAMZ:
                     return "MZN";
-                case 64:
+                case (int)GER_GlobalExchangeRatesCentralBanks.SMBS:
                     return "KRW";
-                case 66:
+                case (int)GER_GlobalExchangeRatesCentralBanks.BAAL:
                     return "ALL";
-                case 67:
+                case (int)GER_GlobalExchangeRatesCentralBanks.CBNG:
                     return "NGN";
-                case 68:
+                case (int)GER_GlobalExchangeRatesCentralBanks.RBIN:
                     return "INR";
-                case 70:
+                case (int)GER_GlobalExchangeRatesCentralBanks.MASG:
                     return "SGD";
-                case 71:
+                case (int)GER_GlobalExchangeRatesCentralBanks.CBSA:
                     return "WST";
-                case 72:
+                case (int)GER_GlobalExchangeRatesCentralBanks.GOBE:
                     return "BMD";
-                case 73:
+                case (int)GER_GlobalExchangeRatesCentralBanks.BRBU:
                     return "BIF";
-                case 74:
+                case (int)GER_GlobalExchangeRatesCentralBanks.CARU:
                     return "AWG";
-                case 75:
+                case (int)GER_GlobalExchangeRatesCentralBanks.CBBE:
                     return "BZD";
-                case 76:
+                case (int)GER_GlobalExchangeRatesCentralBanks.BCCU:
                     return "CUP";
-                case 77:
+                case (int)GER_GlobalExchangeRatesCentralBanks.CBKU:
                     return "KWD";
-                case 80:
+                case (int)GER_GlobalExchangeRatesCentralBanks.BOAL:
                     return "DZD";
-                case 81:
+                case (int)GER_GlobalExchangeRatesCentralBanks.NBET:
                     return "ETB";
-                case 82:
+                case (int)GER_GlobalExchangeRatesCentralBanks.SAMA:
                     return "SAR";
                 case 6:
                     return "BHD";
@@ -796,8 +794,8 @@ namespace Dynamics.AX.Application
                 GER_CurrencyBank bankCurrency = new GER_CurrencyBank();
                 bankCurrency.Search(bankCurrency.__tablehandle());
                 PredefinedFunctions.Where(
-                    (exprNode)PredefinedFunctions.newBinNode(
-                        (exprNode)PredefinedFunctions.newFieldExpr(bankCurrency, GER_CurrencyBank.__k_SourceRole_ID),
+                    PredefinedFunctions.newBinNode(
+                        PredefinedFunctions.newFieldExpr(bankCurrency, GER_CurrencyBank.__k_SourceRole_ID),
                         new valueNode((int)GER_CurrencySourceRole.TargetOverride),
                         WhereEqualsOperator),
                     bankCurrency);
@@ -884,8 +882,8 @@ namespace Dynamics.AX.Application
                 GER_CurrencyBank baseCurrencyBank = new GER_CurrencyBank();
                 baseCurrencyBank.Search(baseCurrencyBank.__tablehandle());
                 PredefinedFunctions.Where(
-                    (exprNode)PredefinedFunctions.newBinNode(
-                        (exprNode)PredefinedFunctions.newFieldExpr(baseCurrencyBank, GER_CurrencyBank.__k_SourceRole_ID),
+                    PredefinedFunctions.newBinNode(
+                        PredefinedFunctions.newFieldExpr(baseCurrencyBank, GER_CurrencyBank.__k_SourceRole_ID),
                         new valueNode((int)GER_CurrencySourceRole.BaseSource),
                         WhereEqualsOperator),
                     baseCurrencyBank);
