@@ -727,8 +727,7 @@ namespace Dynamics.AX.Application
 				{
 					if (PredefinedFunctions.str2int(_value) < 1 || PredefinedFunctions.str2int(_value) > 10)
 					{
-						CurrencyEventSource log = CurrencyEventSource.Log;
-						log.ImportExchangeRateMark(LabelHelper.GetLabel("MEM", "Currency_ConfigMessage_DecimalPlacesInvalid"));
+						CurrencyEventSource.Log.ImportExchangeRateMark(LabelHelper.GetLabel("MEM", "Currency_ConfigMessage_DecimalPlacesInvalid"));
 						Global.error(LabelHelper.GetLabel("MEM", "Currency_ConfigMessage_DecimalPlacesInvalid"));
 						result = CastHelper.ToBoolean(0);
 					}
@@ -737,8 +736,7 @@ namespace Dynamics.AX.Application
 				{
 					if (EqualHelper.Equal(_value, ""))
 					{
-						CurrencyEventSource log2 = CurrencyEventSource.Log;
-						log2.ImportExchangeRateMark(LabelHelper.GetLabel("MEM", "Currency_ConfigMessage_KeyRequired"));
+						CurrencyEventSource.Log.ImportExchangeRateMark(LabelHelper.GetLabel("MEM", "Currency_ConfigMessage_KeyRequired"));
 						Global.error(LabelHelper.GetLabel("MEM", "Currency_ConfigMessage_KeyRequired"));
 						result = CastHelper.ToBoolean(0);
 					}
@@ -785,8 +783,7 @@ namespace Dynamics.AX.Application
 
 					if (!_isValid)
 					{
-						CurrencyEventSource log3 = CurrencyEventSource.Log;
-						log3.ImportExchangeRateMark(LabelHelper.GetLabel("MEM", "Currency_ConfigMessage_InvalidProviderValue"));
+						CurrencyEventSource.Log.ImportExchangeRateMark(LabelHelper.GetLabel("MEM", "Currency_ConfigMessage_InvalidProviderValue"));
 						Global.error(LabelHelper.GetLabel("MEM", "Currency_ConfigMessage_InvalidProviderValue"));
 						result = CastHelper.ToBoolean(0);
 					}
@@ -877,8 +874,7 @@ namespace Dynamics.AX.Application
 
 				if (EqualHelper.Equal(_key, ""))
 				{
-					CurrencyEventSource log = CurrencyEventSource.Log;
-					log.ImportRatesException(LabelHelper.GetLabel("MEM", "Currency_ConfigMessage_KeyRequired"), "");
+					CurrencyEventSource.Log.ImportRatesException(LabelHelper.GetLabel("MEM", "Currency_ConfigMessage_KeyRequired"), "");
 					throw XppExceptions.Throw((int)Global.error(LabelHelper.GetLabel("MEM", "Currency_ConfigMessage_KeyRequired")));
 				}
 
@@ -1054,8 +1050,7 @@ namespace Dynamics.AX.Application
 									}
 
 									Global.error(PredefinedFunctions.strfmt("API Error for base %1: %2", _currentBase, _message));
-									CurrencyEventSource log2 = CurrencyEventSource.Log;
-									log2.ImportRatesException(PredefinedFunctions.strfmt("API Error for base %1: %2", _currentBase, _message), _ex.StackTrace);
+									CurrencyEventSource.Log.ImportRatesException(PredefinedFunctions.strfmt("API Error for base %1: %2", _currentBase, _message), _ex.StackTrace);
 								}
 							}
 							finally
@@ -1177,8 +1172,7 @@ namespace Dynamics.AX.Application
 								}
 
 								Global.error(PredefinedFunctions.strfmt("API Error: %1", _message));
-								CurrencyEventSource log2 = CurrencyEventSource.Log;
-								log2.ImportRatesException(_message, _ex.StackTrace);
+								CurrencyEventSource.Log.ImportRatesException(_message, _ex.StackTrace);
 							}
 						}
 						finally
@@ -1358,8 +1352,7 @@ namespace Dynamics.AX.Application
 							throw;
 						}
 						Global.error(PredefinedFunctions.strfmt("JSON parsing error: %1", _ex.Message));
-						CurrencyEventSource log = CurrencyEventSource.Log;
-						log.ImportRatesException(PredefinedFunctions.strfmt("JSON parsing error: %1", _ex.Message), _ex.StackTrace);
+						CurrencyEventSource.Log.ImportRatesException(PredefinedFunctions.strfmt("JSON parsing error: %1", _ex.Message), _ex.StackTrace);
 					}
 				}
 				finally
