@@ -183,7 +183,7 @@ namespace Dynamics.AX.Application
                     if (GER_CurrencyBank.findPreEventHandler != null)
                     {
                         __xppPrePostArgs_xppParm.addArg("_currencyCode", EdtHelper.GetEdtStringTruncated(_currencyCode, "CurrencyCode"));
-                        __xppPrePostArgs_xppParm.addArg("_forUpdate", (object)_forUpdate);
+                        __xppPrePostArgs_xppParm.addArg("_forUpdate", _forUpdate);
                         GER_CurrencyBank.findPreEventHandler(__xppPrePostArgs_xppParm);
                         _currencyCode = CastHelper.ObjectToString(__xppPrePostArgs_xppParm.getArg("_currencyCode"));
                         _forUpdate = CastHelper.ToBoolean(__xppPrePostArgs_xppParm.getArg("_forUpdate"));
@@ -204,7 +204,7 @@ namespace Dynamics.AX.Application
                 if (GER_CurrencyBank.findPostEventHandler != null)
                 {
                     __xppPrePostArgs_xppParm.setArg("_currencyCode", _currencyCode);
-                    __xppPrePostArgs_xppParm.setArg("_forUpdate", (object)_forUpdate);
+                    __xppPrePostArgs_xppParm.setArg("_forUpdate", _forUpdate);
                     __xppPrePostArgs_xppParm.setCalledWhen(XppEventHandlerCalledWhen.Post);
                     __xppPrePostArgs_xppParm.setReturnValue(__tmpTable5);
                     GER_CurrencyBank.findPostEventHandler(__xppPrePostArgs_xppParm);
@@ -307,7 +307,7 @@ namespace Dynamics.AX.Application
                 if (GER_CurrencyBank.checkBankSupportPostEventHandler != null)
                 {
                     __xppPrePostArgs_xppParm.setCalledWhen(XppEventHandlerCalledWhen.Post);
-                    __xppPrePostArgs_xppParm.setReturnValue((object)returnValue);
+                    __xppPrePostArgs_xppParm.setReturnValue(returnValue);
                     GER_CurrencyBank.checkBankSupportPostEventHandler(__xppPrePostArgs_xppParm);
                     returnValue = CastHelper.ToBoolean(__xppPrePostArgs_xppParm.getReturnValue());
                 }
@@ -374,7 +374,7 @@ namespace Dynamics.AX.Application
                 if (GER_CurrencyBank.validateWritePostEventHandler != null)
                 {
                     __xppPrePostArgs_xppParm.setCalledWhen(XppEventHandlerCalledWhen.Post);
-                    __xppPrePostArgs_xppParm.setReturnValue((object)returnValue);
+                    __xppPrePostArgs_xppParm.setReturnValue(returnValue);
                     GER_CurrencyBank.validateWritePostEventHandler(__xppPrePostArgs_xppParm);
                     returnValue = CastHelper.ToBoolean(__xppPrePostArgs_xppParm.getReturnValue());
                 }
@@ -540,7 +540,7 @@ namespace Dynamics.AX.Application
                 }
                 set
                 {
-                    debuggedObject.SetNullableFieldValue("CentralBank", (object)value);
+                    debuggedObject.SetNullableFieldValue("CentralBank", value);
                 }
             }
             public object Base_Fields
