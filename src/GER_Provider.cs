@@ -231,10 +231,10 @@ namespace Dynamics.AX.Application
             int decimalPlaces = PredefinedFunctions.str2int(_config.GetPropertyValue(Id, LabelHelper.GetLabel("MEM", "Currency_ConfigField_DecimalPlaces")));
             int serviceTimeout = PredefinedFunctions.str2int(_config.GetPropertyValue(Id, LabelHelper.GetLabel("CurrencyExchange", "Currency_ConfigField_ServiceTimeout")));
             string centralBankValue = _config.GetPropertyValue(Id, LabelHelper.GetLabel("MEM", "CentralBanks"));
-            // Only a stored value of 2 counts as on for this flag and the next one. The default
-            // value 1 leaves both off.
-            bool useLatest = PredefinedFunctions.str2int(_config.GetPropertyValue(Id, LabelHelper.GetLabel("MEM", "Currency_ConfigField_UseLatestAvailableRate"))) == 2;
-            bool useSourceLevelCurrency = PredefinedFunctions.str2int(_config.GetPropertyValue(Id, LabelHelper.GetLabel("MEM", "Currency_ConfigField_UseCurrencyLevelSource"))) == 2;
+            // Only a stored Yes (2) counts as on for this flag and the next one. The default value
+            // 1 (No) leaves both off.
+            bool useLatest = PredefinedFunctions.str2int(_config.GetPropertyValue(Id, LabelHelper.GetLabel("MEM", "Currency_ConfigField_UseLatestAvailableRate"))) == (int)GER_LatestAvailableRate.Yes;
+            bool useSourceLevelCurrency = PredefinedFunctions.str2int(_config.GetPropertyValue(Id, LabelHelper.GetLabel("MEM", "Currency_ConfigField_UseCurrencyLevelSource"))) == (int)GER_CurrencyLevelSourceMode.Yes;
 
             // Pre-load currency-level pinned list
             currencyLevelPinned = new Set(Types.String);

@@ -985,9 +985,9 @@ namespace Dynamics.AX.Application
                 int decimalPlaces = PredefinedFunctions.str2int(decimalPlacesStr);
                 int serviceTimeout = PredefinedFunctions.str2int(_config.GetPropertyValue(get_Id(), LabelHelper.GetLabel("CurrencyExchange", "Currency_ConfigField_ServiceTimeout")));
                 string centralBanks = _config.GetPropertyValue(get_Id(), LabelHelper.GetLabel("MEM", "CentralBanks"));
-                // Only the stored value 2 switches either option on.
-                bool useLatest = PredefinedFunctions.str2int(_config.GetPropertyValue(get_Id(), LabelHelper.GetLabel("MEM", "Currency_ConfigField_UseLatestAvailableRate"))) == 2;
-                bool useCurrencyLevelSource = PredefinedFunctions.str2int(_config.GetPropertyValue(get_Id(), LabelHelper.GetLabel("MEM", "Currency_ConfigField_UseCurrencyLevelSource"))) == 2;
+                // Only the stored value Yes (2) switches either option on.
+                bool useLatest = PredefinedFunctions.str2int(_config.GetPropertyValue(get_Id(), LabelHelper.GetLabel("MEM", "Currency_ConfigField_UseLatestAvailableRate"))) == (int)GER_LatestAvailableRate.Yes;
+                bool useCurrencyLevelSource = PredefinedFunctions.str2int(_config.GetPropertyValue(get_Id(), LabelHelper.GetLabel("MEM", "Currency_ConfigField_UseCurrencyLevelSource"))) == (int)GER_CurrencyLevelSourceMode.Yes;
 
                 // Both fields are reset on each call so pins from an earlier run do not carry into
                 // this one; the set is filled only when the currency-level option is on.
